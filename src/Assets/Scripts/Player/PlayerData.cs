@@ -67,6 +67,7 @@ public class PlayerData : MonoBehaviour
         colorStates.Add(new BlueColorState());
         colorStates.Add(new PurpleColorState());
         colorStates.Add(new RedColorState());
+        colorStates.Add(new YellowColorState());
 
         currHealth = maxHealth;
         healthbar.SetMaxHealth(maxHealth);
