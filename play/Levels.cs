@@ -184,7 +184,7 @@ public static class Levels
         GameObject enemy = Make(name, x, y, null, EnemyLayer, "Enemy");
         Add<Rigidbody2D>(enemy, "gravityScale", gravity);
         Add<BoxCollider2D>(enemy);
-        Add<BoxCollider2D>(enemy, "size", new Vector2(1.2f, 1.2f), "isTrigger", true);
+        Box(name + " trigger", 0, 0, 1.2f, 1.2f, 0, "Enemy", true, enemy.transform);
         Add<SpriteRenderer>(enemy);
         Add<Enemy>(enemy, "maxHealth", 2, "deathLength", 0.5f, "anim", Add<Animator>(enemy), "bodyParticle", Particles(Make(name + " bits", 0, 0, enemy.transform), 1, 0.5f, 8, 0), "deathNoise", "enemy_death");
         return enemy;

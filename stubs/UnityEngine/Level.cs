@@ -81,7 +81,7 @@ namespace UnityEngine
             }
             pending = null;
             running = false;
-            foreach (GameObject obj in objects)
+            foreach (GameObject obj in objects.ToList())
             {
                 Destroyed(obj);
             }
