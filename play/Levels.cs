@@ -99,7 +99,7 @@ public static class Levels
         GameObject walker = Enemy("Wander enemy", 65, 2.5f, 1);
         Add<Wander>(walker, "groundLayers", new LayerMask[] { 1 << Ground, 1 << Chasm }, "ledgeChecker", Make("Ledge checker", -0.8f, -0.3f, walker.transform).transform, "speed", 2);
 
-        Box("Pillar", 80, 3, 1, 6, Ground, "Level");
+        Box("Shooter post", 80, 5.5f, 1, 1, Ground, "Level");
         GameObject bullet = Make("Bullet", 0, 0, null, 0, "Hazard");
         Add<Rigidbody2D>(bullet, "gravityScale", 0);
         Add<CircleCollider2D>(bullet, "radius", 0.2f, "isTrigger", true);
