@@ -53,12 +53,6 @@ public static class Game
         return Objects() + Report();
     }
 
-    // Use to make the context that the input system hands to a callback
-    public static InputAction.CallbackContext Context(InputActionPhase phase, Vector2 value = default)
-    {
-        return new InputAction.CallbackContext(phase, value);
-    }
-
     // Use to carry out one typed command and tell what happened
     public static string Run(string line)
     {
@@ -90,7 +84,7 @@ public static class Game
             // The PlayerInput is on the player: it hands on nothing while the player is inactive
             if (player.gameObject.activeInHierarchy)
             {
-                Handle(() => actions[word](Context(up ? InputActionPhase.Canceled : InputActionPhase.Performed, numbers.Length == 2 ? new Vector2(numbers[0], numbers[1]) : default)));
+                Handle(() => actions[word](new InputAction.CallbackContext(up ? InputActionPhase.Canceled : InputActionPhase.Performed, numbers.Length == 2 ? new Vector2(numbers[0], numbers[1]) : default)));
             }
         }
         else if (word == "volume" && words.Length == 3 && volumes.ContainsKey(words[1]))

@@ -52,9 +52,8 @@ namespace UnityEngine
         // Use to copy an object with its components and children into the level
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
-            GameObject source = original as GameObject ?? (original as Component).gameObject;
             Dictionary<Object, Object> copies = new Dictionary<Object, Object>();
-            GameObject copy = Copy(source, copies);
+            GameObject copy = Copy(original as GameObject, copies);
             foreach (Object made in copies.Values)
             {
                 for (Type type = made.GetType(); made is Component && type != typeof(Component); type = type.BaseType)
@@ -71,7 +70,7 @@ namespace UnityEngine
             copy.transform.position = position;
             copy.transform.rotation = rotation;
             Level.Wake(copy);
-            return original is GameObject ? copy as T : copies[original] as T;
+            return copy as T;
         }
 
         static GameObject Copy(GameObject source, Dictionary<Object, Object> copies)
@@ -212,11 +211,6 @@ namespace UnityEngine
         {
             return Level.objects.Find(obj => obj.tag == tag && obj.activeInHierarchy);
         }
-
-        public static GameObject Find(string name)
-        {
-            return Level.objects.Find(obj => obj.name == name && obj.activeInHierarchy);
-        }
     }
 
     public class Component : Object
@@ -226,11 +220,6 @@ namespace UnityEngine
         public Transform transform
         {
             get { return gameObject.transform; }
-        }
-
-        public string tag
-        {
-            get { return gameObject.tag; }
         }
 
         public T GetComponent<T>()

@@ -224,8 +224,7 @@ namespace UnityEngine
         {
             List<Collider2D> all = Colliders();
             HashSet<(Collider2D, Collider2D)> touched = new HashSet<(Collider2D, Collider2D)>();
-            foreach (Rigidbody2D body in all.Select(part => part.body).Concat(Level.objects.Where(obj => obj.activeInHierarchy).Select(obj => obj.GetComponent<Rigidbody2D>()))
-                .Where(body => body != null && body.simulated).Distinct().ToList())
+            foreach (Rigidbody2D body in Level.objects.Where(obj => obj.activeInHierarchy).Select(obj => obj.GetComponent<Rigidbody2D>()).Where(body => body != null && body.simulated).ToList())
             {
                 body.velocity += (new Vector2(0, -9.81f) * body.gravityScale + body.force / body.mass) * dt;
                 body.force = Vector2.zero;
@@ -295,7 +294,6 @@ namespace UnityEngine
 
     public struct ParticleCollisionEvent
     {
-        public Vector3 intersection;
     }
 
     public class ParticleSystem : Component
@@ -380,7 +378,7 @@ namespace UnityEngine
                 if (hit != null)
                 {
                     hits.TryAdd(hit.gameObject, new List<ParticleCollisionEvent>());
-                    hits[hit.gameObject].Add(new ParticleCollisionEvent { intersection = world });
+                    hits[hit.gameObject].Add(new ParticleCollisionEvent());
                 }
                 else if (particle.remainingLifetime > dt)
                 {
