@@ -150,7 +150,7 @@ public static class Levels
         Add<BoxCollider2D>(player, "size", new Vector2(5, 5));
         Add<SpriteRenderer>(player);
         Add<Animator>(player);
-        PlayerData data = Add<PlayerData>(player, "maxHealth", 5, "maxOxygen", 3, "UIfill", Add<Image>(Make("Colour fill", 0, 0, hud.transform)),
+        PlayerData data = Add<PlayerData>(player, "maxHealth", 10, "maxOxygen", 3, "UIfill", Add<Image>(Make("Colour fill", 0, 0, hud.transform)),
             "healthbar", Add<UIhealth>(health, "slider", Add<Slider>(health)), "oxygenUI", Add<AirUI>(air, "slider", Add<Slider>(air)),
             "primaryAbilityUI", Add<AbilityUI>(ability, "slider", Add<Slider>(ability), "currentIcon", Add<Image>(Make("Ability icon", 0, 0, ability.transform))),
             "pickupCounter", Add<TextMeshProUGUI>(Make("Pickup counter", 0, 0, hud.transform), "text", "0"));

@@ -129,12 +129,12 @@ public class JobTests
     [Fact]
     public void J7_PrimaryAbility()
     {
-        Player.playerData.currHealth = 4;
+        Player.playerData.currHealth = 9;
         Do("primary");
-        Assert.Equal(4, Player.playerData.currHealth);
+        Assert.Equal(9, Player.playerData.currHealth);
         Do("wait 1505", "primary");
-        Assert.Equal(5, Player.playerData.currHealth);
-        Assert.Equal(5, Get<Slider>("Health bar").value);
+        Assert.Equal(10, Player.playerData.currHealth);
+        Assert.Equal(10, Get<Slider>("Health bar").value);
         Do("wait 1");
         Assert.InRange(Get<Slider>("Ability bar").value, 29.9f, 30f);
         Assert.Contains("Yellow power!", Do("left", "primary"));
@@ -177,9 +177,9 @@ public class JobTests
         Player.playerData.currOxygen = 0;
         Assert.Contains("sound: damage", Do("move 0 0", "wait 1"));
         Do("wait 40");
-        Assert.Equal(4, Player.playerData.currHealth);
+        Assert.Equal(9, Player.playerData.currHealth);
         Do("wait 60");
-        Assert.Equal(3, Player.playerData.currHealth);
+        Assert.Equal(8, Player.playerData.currHealth);
 
         Place("Player", 0, 0.5f);
         Do("wait 50");
@@ -193,15 +193,15 @@ public class JobTests
     {
         Place("Player", 30, 0.5f);
         Assert.Contains("sound: damage", Do("wait 1"));
-        Assert.Equal(4, Player.playerData.currHealth);
-        Assert.Equal(4, Get<Slider>("Health bar").value);
+        Assert.Equal(9, Player.playerData.currHealth);
+        Assert.Equal(9, Get<Slider>("Health bar").value);
         Assert.Equal(1f, Player.playerShader.GetFloat("FlashTime"));
         Assert.True(Player.damageParticle.isPlaying);
         Assert.True(Player.rb.velocity.y > 0);
         Assert.Equal(0.5f, Time.timeScale);
         Do("wait 45");
         Assert.Equal(1f, Time.timeScale);
-        Assert.Equal(4, Player.playerData.currHealth);
+        Assert.Equal(9, Player.playerData.currHealth);
 
         // Health 0 ends the game
         Player.playerData.currHealth = 1;

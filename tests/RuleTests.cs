@@ -64,12 +64,12 @@ public class RuleTests
         Place("Player", 44, 0.5f);
         Place("Follow enemy", 47, 0.5f);
         Do("wait 1", "move 1 0", "dash", "wait 5");
-        Assert.Equal(5, Player.playerData.currHealth);
+        Assert.Equal(10, Player.playerData.currHealth);
         Assert.Equal(1.2f, Field<float>(Get<Enemy>("Follow enemy"), "currHealth"), 3);
         Do("move 0 0", "wait 60");
         Place("Follow enemy", Player.transform.position.x + 0.5f, 0.5f);
         Assert.Contains("sound: damage", Do("wait 1"));
-        Assert.Equal(4, Player.playerData.currHealth);
+        Assert.Equal(9, Player.playerData.currHealth);
     }
 
     [Fact]
