@@ -1,4 +1,5 @@
 // Stand-in for the Unity engine: renderers, animation and audio, kept as plain data with no renderer or sound device.
+using System;
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -147,8 +148,15 @@ namespace UnityEngine
         public AudioClip clip;
         public bool loop;
         public Audio.AudioMixerGroup outputAudioMixerGroup;
-        public float volume = 1f;
         public float pitch = 1f;
+        float level = 1f;
+
+        // Use to keep the volume between 0 and 1, as Unity does
+        public float volume
+        {
+            get { return level; }
+            set { level = Math.Clamp(value, 0f, 1f); }
+        }
 
         public void PlayOneShot(AudioClip clip)
         {
