@@ -4,6 +4,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 
 namespace UnityEngine
 {
@@ -54,11 +55,12 @@ namespace UnityEngine
         {
             Dictionary<Object, Object> copies = new Dictionary<Object, Object>();
             GameObject copy = Copy(original as GameObject, copies);
-            foreach (Object made in copies.Values)
+            // Point the copy's references to the original's parts at the copy's own parts
+            foreach (Component made in copies.Values.OfType<Component>())
             {
-                for (Type type = made.GetType(); made is Component && type != typeof(Component); type = type.BaseType)
+                for (Type type = made.GetType(); type != typeof(Component); type = type.BaseType)
                 {
-                    foreach (var field in type.GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly))
+                    foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                     {
                         if (field.GetValue(made) is Object part && copies.ContainsKey(part))
                         {
