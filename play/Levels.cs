@@ -75,9 +75,10 @@ public static class Levels
         }
 
         GameObject fruitSpot = Box("Fruit pickup", 14, 2.5f, 2, 2, Interact, "Interactable", true);
-        ParticleSystem.CollisionModule collision = Particles(fruitSpot, 18, 0.5f, 0, 0).collision;
+        ParticleSystem bits = Particles(fruitSpot, 18, 0.5f, 0, 0);
+        ParticleSystem.CollisionModule collision = bits.collision;
         collision.enabled = true;
-        pickup fruit = Add<pickup>(fruitSpot, "pickupCount", 5, "pickups", fruitSpot.GetComponent<ParticleSystem>(), "hangTime", 2, "fruit", Add<SpriteRenderer>(Make("Fruit", 0, 0, fruitSpot.transform)).gameObject);
+        pickup fruit = Add<pickup>(fruitSpot, "pickupCount", 5, "pickups", bits, "hangTime", 2, "fruit", Add<SpriteRenderer>(Make("Fruit", 0, 0, fruitSpot.transform)).gameObject);
         Wire(fruitSpot, fruit.collect);
 
         GameObject block = Box("Breakable block", 22, 1.5f, 1.4f, 3.4f, SwitchLayer, "Switch", true);
