@@ -171,12 +171,12 @@ public static class Levels
         return player;
     }
 
-    // Use to make the AudioManager with a sound for every name, and the level's setup
+    // Use to make the AudioManager with a sound for every name, the music Plummet looping, and the level's setup
     static void Setup(Transform listener)
     {
         AudioMixerGroup group = new AudioMixerGroup { name = "Master", audioMixer = new AudioMixer { name = "Mixer" } };
         Add<AudioManager>(Make("AudioManager", 0, 0, null, 0, "AudioM"), "listener", listener, "minDist", 10, "maxDist", 40, "mixerGroup", group,
-            "sounds", soundNames.Select(name => new Sound { name = name, clip = new AudioClip { name = name }, volume = 0.8f, mixerGroup = group }).ToArray());
+            "sounds", soundNames.Select(name => new Sound { name = name, clip = new AudioClip { name = name }, volume = 0.8f, loop = name == "Plummet", mixerGroup = group }).ToArray());
         Add<LevelSetup>(Make("Level setup", 0, 0));
     }
 

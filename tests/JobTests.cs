@@ -445,6 +445,9 @@ public class JobTests
         Assert.Equal(0f, jump.source.volume);
         audio.PlayFromSource("jump", Find("Fruit pickup").transform);
         Assert.InRange(jump.source.volume, 0.62f, 0.71f);
+        audio.Play("Plummet");
+        audio.PlayFromSource("Plummet", Find("Fruit pickup").transform);
+        Assert.Equal(2, Do("wait 0").Split(", looping)").Length - 1);
         audio.SetVolume("jump", 0.3f);
         Assert.Equal(0.3f, jump.source.volume);
         audio.StopPlaying("jump");

@@ -163,6 +163,12 @@ namespace UnityEngine
             Level.log.Add($"sound: {clip.name} (volume {volume:F2}, pitch {pitch:F2})");
         }
 
+        // Use to play the source's own clip, over and over while it loops
+        public void Play()
+        {
+            Level.log.Add($"sound: {clip.name} (volume {volume:F2}, pitch {pitch:F2}{(loop ? ", looping" : "")})");
+        }
+
         public void Stop()
         {
             Level.log.Add($"sound stopped: {clip.name}");

@@ -68,7 +68,14 @@ public class AudioManager : MonoBehaviour
         // Adds variation to pitch and volume to get a more natural effect
         s.source.volume = s.volume * (1f + UnityEngine.Random.Range(-s.volumeVariance / 2f, s.volumeVariance / 2f));
         s.source.pitch = s.pitch * (1f + UnityEngine.Random.Range(-s.pitchVariance / 2f, s.pitchVariance / 2f));
-        s.source.PlayOneShot(s.source.clip);
+        if (s.loop)
+        {
+            s.source.Play();
+        }
+        else
+        {
+            s.source.PlayOneShot(s.source.clip);
+        }
     }
 
     // Searches for a sound based on inputted and plays it based on an inputted source
@@ -98,7 +105,14 @@ public class AudioManager : MonoBehaviour
                               - (dist - minDist) / (maxDist - minDist);
         }
         s.source.pitch = s.pitch * (1f + UnityEngine.Random.Range(-s.pitchVariance / 2f, s.pitchVariance / 2f));
-        s.source.PlayOneShot(s.source.clip);
+        if (s.loop)
+        {
+            s.source.Play();
+        }
+        else
+        {
+            s.source.PlayOneShot(s.source.clip);
+        }
     }
 
     // Stops a sound playing
