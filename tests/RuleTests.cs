@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 using static Play;
 
-// The rules and error paths that the jobs rest on
+// The rules and error paths that the game rests on
 public class RuleTests
 {
     public RuleTests()

@@ -5,16 +5,16 @@ using UnityEngine.UI;
 using Xunit;
 using static Play;
 
-// One short test a job of JOBS.md, through the start's Level1 and its commands
-public class JobTests
+// Plays Level1 through the start's commands, one short test for each part of the game
+public class LevelTests
 {
-    public JobTests()
+    public LevelTests()
     {
         Game.Begin("Level1");
     }
 
     [Fact]
-    public void J1_Run()
+    public void Run()
     {
         Do("move 1 0", "wait 25");
         Assert.InRange(Player.rb.velocity.x, 13f, 14.01f);
@@ -30,7 +30,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J2_JumpAndLand()
+    public void JumpAndLand()
     {
         Assert.Contains("sound: jump", Do("jump"));
         Assert.Equal(20f, Player.rb.velocity.y);
@@ -45,7 +45,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J3_Dash()
+    public void Dash()
     {
         Assert.Contains("sound: dash", Do("wait 1", "move 1 0", "dash"));
         Assert.Equal(30f, Player.rb.velocity.x);
@@ -69,7 +69,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J4_Attack()
+    public void Attack()
     {
         Place("Player", 20.5f, 0.5f);
         Place("Follow enemy", 21, 1);
@@ -84,7 +84,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J5_EnemyHurtAndDeath()
+    public void EnemyHurtAndDeath()
     {
         Enemy enemy = Get<Enemy>("Follow enemy");
         enemy.Damage(1);
@@ -103,7 +103,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J6_ColourStates()
+    public void ColourStates()
     {
         foreach (Color colour in new[] { Color.blue, Color.magenta, Color.red, Color.yellow, Color.green })
         {
@@ -127,7 +127,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J7_PrimaryAbility()
+    public void PrimaryAbility()
     {
         Player.playerData.currHealth = 9;
         Do("primary");
@@ -141,7 +141,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J8_Whip()
+    public void Whip()
     {
         Place("Player", 119, 0.5f);
         Assert.Contains("sound: whip", Do("wait 2", "secondary"));
@@ -165,7 +165,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J9_SwimAndAir()
+    public void SwimAndAir()
     {
         Place("Player", 106, -3);
         Do("wait 2", "move 1 -1", "wait 15");
@@ -189,7 +189,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J10_GetHurtAndGameOver()
+    public void GetHurtAndGameOver()
     {
         Place("Player", 30, 0.5f);
         Assert.Contains("sound: damage", Do("wait 1"));
@@ -212,7 +212,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J11_Interact()
+    public void Interact()
     {
         Place("Player", 5, 0.5f);
         Do("wait 2");
@@ -225,7 +225,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J12_MovingPlatform()
+    public void MovingPlatform()
     {
         Place("Player", 160, 2.75f);
         Do("wait 3");
@@ -239,7 +239,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J13_FollowEnemy()
+    public void FollowEnemy()
     {
         Follow follow = Get<Follow>("Follow enemy");
         Place("Player", 44, 0.5f);
@@ -262,7 +262,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J14_WanderEnemy()
+    public void WanderEnemy()
     {
         Rigidbody2D body = Get<Rigidbody2D>("Wander enemy");
         Do("wait 10");
@@ -274,7 +274,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J15_Shooter()
+    public void Shooter()
     {
         Place("Player", 75, 0.5f);
         for (int i = 0; i < 110 && Find("Bullet") == null; i++)
@@ -291,7 +291,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J16_Spawner()
+    public void Spawner()
     {
         Place("Player", 88, 0.5f);
         for (int i = 0; i < 160 && !Get<Animator>("Spawner").GetBool("spawn"); i++)
@@ -306,7 +306,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J17_BreakableBlock()
+    public void BreakableBlock()
     {
         Place("Player", 20.5f, 0.5f);
         Assert.Contains("sound: break", Do("attack"));
@@ -320,7 +320,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J18_CrankAndCrankGate()
+    public void CrankAndCrankGate()
     {
         levelSwitch crank = Get<levelSwitch>("Crank");
         PlatformGate gate = Get<PlatformGate>("Crank gate");
@@ -345,7 +345,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J19_SlidingGate()
+    public void SlidingGate()
     {
         Place("Player", 155.5f, 0.5f);
         Do("attack", "wait 60");
@@ -359,7 +359,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J20_SporePuff()
+    public void SporePuff()
     {
         CircleCollider2D bounds = Get<CircleCollider2D>("Spore puff");
         ParticleSystem fog = Get<ParticleSystem>("Fog");
@@ -374,7 +374,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J21_FruitPickup()
+    public void FruitPickup()
     {
         Place("Player", 13, 0.5f);
         Do("wait 2", "interact", "wait 1");
@@ -388,7 +388,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J22_Dialogue()
+    public void Dialogue()
     {
         Place("Player", 5.5f, 0.5f);
         Do("wait 2", "interact");
@@ -411,7 +411,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J23_Pause()
+    public void Pause()
     {
         Do("pause");
         Assert.True(Find("Pause screen").activeSelf);
@@ -422,7 +422,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J24_Levels()
+    public void Levels()
     {
         Assert.Contains("sound: Plummet", Game.Begin("Level1"));
         Place("Player", 249.5f, 0.5f);
@@ -433,7 +433,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J25_AudioAndVolume()
+    public void AudioAndVolume()
     {
         AudioManager audio = Get<AudioManager>("AudioManager");
         Sound jump = audio.sounds.First(sound => sound.name == "jump");
@@ -461,7 +461,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J26_EditorLayout()
+    public void EditorLayout()
     {
         Assert.Equal("bush 2", Get<DecorObject>("Decor 2").sR.sprite.name);
         Assert.Equal("bush 3", Get<DecorObject>("Decor 3").sR.sprite.name);
