@@ -19,9 +19,9 @@ public class pickup : MonoBehaviour
         canMove = false;
         playerTrans= FindObjectOfType<PlayerController>().GetComponent<Transform>();
         
-        var main = pickups.emission;
+        var emission = pickups.emission;
         
-        main.SetBurst(0, new ParticleSystem.Burst(0f, (float)pickupCount));
+        emission.SetBurst(0, new ParticleSystem.Burst(0f, (float)pickupCount));
         particles = new ParticleSystem.Particle[pickupCount];
     }
 

@@ -58,7 +58,7 @@ public class PlayerData : MonoBehaviour
 
     // Use to get the particle collision events
     List<ParticleCollisionEvent> collisions = new List<ParticleCollisionEvent>();
-    private int i;
+    private int pickupsCollected;
 
     // Use to set up the color states and the player's stats
     public void Start()
@@ -84,10 +84,10 @@ public class PlayerData : MonoBehaviour
     private void OnParticleCollision(GameObject other)
     {
         // Update curr with the amount of collisions
-        i += other.GetComponent<ParticleSystem>().GetCollisionEvents(gameObject, collisions);
+        pickupsCollected += other.GetComponent<ParticleSystem>().GetCollisionEvents(gameObject, collisions);
 
         // Update the text
-        pickupCounter.SetText(i.ToString());
+        pickupCounter.SetText(pickupsCollected.ToString());
         GameObject.FindGameObjectWithTag("AudioM").GetComponent<AudioManager>().Play("green_pickup");
     }
 
