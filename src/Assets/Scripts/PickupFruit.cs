@@ -21,7 +21,7 @@ public class pickup : MonoBehaviour
         
         var emission = pickups.emission;
         
-        emission.SetBurst(0, new ParticleSystem.Burst(0f, (float)pickupCount));
+        emission.SetBurst(0, new ParticleSystem.Burst(0f, pickupCount));
         particles = new ParticleSystem.Particle[pickupCount];
     }
 

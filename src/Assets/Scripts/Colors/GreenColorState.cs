@@ -28,7 +28,7 @@ public class GreenColorState : ColorBaseState
     public override void UseSecondaryAbility(PlayerController playerScript)
     {
         // Whip
-        RaycastHit2D hit = Physics2D.Raycast((Vector2)playerScript.transform.position, (Vector2)playerScript.whipCastEnd.position - (Vector2)playerScript.transform.position, Vector2.Distance((Vector2)playerScript.transform.position, (Vector2)playerScript.whipCastEnd.position), playerScript.whipLayer);
+        RaycastHit2D hit = Physics2D.Raycast(playerScript.transform.position, playerScript.whipCastEnd.position - playerScript.transform.position, Vector2.Distance(playerScript.transform.position, playerScript.whipCastEnd.position), playerScript.whipLayer);
         if (hit) {
             GameObject.FindGameObjectWithTag("AudioM").GetComponent<AudioManager>().Play("whip");
             playerScript.gravityPower = 15f;
